@@ -79,12 +79,12 @@ namespace Telerik.Windows.Documents.Model
 
         // Each column is as wide as its longest text, in Courier (0.6 of the font size a character), plus padding.
         internal float[] Widths() => Enumerable.Range(0, columns)
-            .Select(i => Rows.Max(r => r.Cells[i].Spans.Sum(s => s.Text.Length)) * 0.6f * RadDocument.FontSize + 2 * RadDocument.Padding).ToArray();
+            .Select(i => Rows.Max(r => r.Cells[i].Spans.Sum(s => s.Text.Length)) * RadDocument.CharWidth + 2 * RadDocument.Padding).ToArray();
     }
 
     public class RadDocument
     {
-        internal const float FontSize = 10, Padding = 4, RowHeight = 16;
+        internal const float FontSize = 10, CharWidth = 0.6f * FontSize, Padding = 4, RowHeight = 16;
         public static readonly SizeF MAX_DOCUMENT_SIZE = new(float.MaxValue, float.MaxValue);
         public DocumentElementCollection<Section> Sections { get; } = new();
         public DocumentLayoutMode LayoutMode { get; set; }
@@ -147,19 +147,19 @@ namespace Telerik.Windows.Documents.FormatProviders.Pdf
             var font = builder.AddStandard14Font(Standard14Font.Courier);
             const float margin = RadDocument.Padding;
             var page = builder.AddPage(document.DesiredSize.Width + 2 * margin, document.DesiredSize.Height + 2 * margin);
+            page.SetStrokeColor(0, 0, 0);
             foreach (var cell in document.Tables.SelectMany(t => t.Rows).SelectMany(r => r.Cells))
             {
                 var (at, size) = (cell.Bounds.Location, cell.Bounds.Size);
                 var x = margin + at.X + RadDocument.Padding;
                 var bottom = margin + document.DesiredSize.Height - at.Y - size.Height;
                 page.SetTextAndFillColor(cell.Background.R, cell.Background.G, cell.Background.B);
-                page.SetStrokeColor(0, 0, 0);
                 page.DrawRectangle(new PdfPoint(margin + at.X, bottom), size.Width, size.Height, 1, true);
                 foreach (var span in cell.Spans)
                 {
                     page.SetTextAndFillColor(span.ForeColor.R, span.ForeColor.G, span.ForeColor.B);
                     page.AddText(span.Text, RadDocument.FontSize, new PdfPoint(x, bottom + RadDocument.Padding + 1), font);
-                    x += span.Text.Length * 0.6f * RadDocument.FontSize;
+                    x += span.Text.Length * RadDocument.CharWidth;
                 }
             }
             output.Write(builder.Build());
