@@ -3,6 +3,7 @@ namespace ExportGridToPDFDemo
     using System;
     using System.Collections.Generic;
     using System.IO;
+    using System.Text.RegularExpressions;
     using System.Windows.Media;
     using Telerik.Windows.Controls;
     using Telerik.Windows.Documents.Layout;
@@ -43,15 +44,17 @@ namespace ExportGridToPDFDemo
             {
                 //Read the column values and store them in an array
                 string line = reader.ReadLine();
-                string[] columns = line.Split(',');
+                // Split only on the commas outside quotes, so a quoted value keeps its commas.
+                string[] columns = Regex.Split(line, ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
 
-                //Remove the first and last double quotes in each value
+                //Remove the first and last double quotes in each value, and undo the doubling of quotes inside it
                 for (int i = 0; i < columns.Length; i++)
                 {
                     // Each value is expected to be wrapped in double quotes, e.g. "Bill" becomes
                     // Bill, so every value must be at least two characters long.
                     columns[i] = columns[i].Remove(0, 1);
                     columns[i] = columns[i].Remove(columns[i].Length - 1, 1);
+                    columns[i] = columns[i].Replace("\"\"", "\"");
                 }
 
                 switch (rowCount)

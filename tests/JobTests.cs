@@ -54,10 +54,10 @@ public class JobTests
     [Fact]
     public void ExportOfAGridBuildsAHeaderRowAndARowPerItem()
     {
-        var grid = new RadGridView { ItemsSource = new[] { new Users { FirstName = "Ada", Surname = "", Username = "ada" }, new Users { FirstName = "Alan", Surname = "Turing", Username = "at" } } };
+        var grid = new RadGridView { ItemsSource = new[] { new Users { FirstName = "Ada", Surname = "", Username = "ada" }, new Users { FirstName = "Alan \"AT\"", Surname = "Turing, OBE", Username = "at" } } };
         var table = (Table)RadGridViewPDFExport.Export(grid).Sections.First.Blocks.First;
         var texts = table.Rows.Select(r => string.Join("|", r.Cells.Select(c => ((Paragraph)c.Blocks.First).Inlines.First.Text)));
-        Assert.Equal(new[] { "FirstName|Surname|Username", "Ada| |ada", "Alan|Turing|at" }, texts);
+        Assert.Equal(new[] { "FirstName|Surname|Username", "Ada| |ada", "Alan \"AT\"|Turing, OBE|at" }, texts);
     }
 
     [Fact]
